@@ -1,0 +1,3 @@
+namespace PelviRen
+{
+} // namespace PelviRen
