@@ -201,7 +201,7 @@ namespace PelviRen
 
         public override ReplySCPIWriteTillDoneType SCPIWriteTillDone(SCPIWriteTillDoneType Data)
         {
-            int status = Worker.SCPIWriteTillDone(Data.ScpiCmd, Data.TimeoutMsec, Data.WaitForever);
+            int status = Worker.SCPIWriteTillDone(Data.ScpiCmd, (UInt32)Data.TimeoutMsec, Data.WaitForever);
 
             if (status < 0)
             {

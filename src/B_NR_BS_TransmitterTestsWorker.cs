@@ -89,23 +89,23 @@ namespace PelviRen
                 timeout = 10000; //VISA default
             }
 
-            if (null == Data.scpiResultType || Data.scpiResultType == "String")
+            if (null == Data.resultType || Data.resultType == "String")
             {
                 _parent.VisaQuery(Data.scpiCommand, out retVal, timeout);
             }
-            else if (Data.scpiResultType == "Numeric")
+            else if (Data.resultType == "Numeric")
             {
                 Double numRetVal;
                 _parent.VisaQuery(Data.scpiCommand, out numRetVal, timeout);
                 retVal = numRetVal.ToString();
             }
-            else if (Data.scpiResultType == "Boolean")
+            else if (Data.resultType == "Boolean")
             {
                 Boolean boolRetVal;
                 _parent.VisaQuery(Data.scpiCommand, out boolRetVal, timeout);
                 retVal = boolRetVal.ToString();
             }
-            else if (Data.scpiResultType == "Variant")
+            else if (Data.resultType == "Variant")
             {
                 _parent.VisaQuery(Data.scpiCommand, out retVal, timeout);
             }
