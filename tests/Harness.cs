@@ -61,7 +61,7 @@ namespace PelviRen.Tests
         public Instrument(string answers = "")
         {
             File.WriteAllText(_answers, answers);
-            string exe = Path.Combine(Path.GetDirectoryName(typeof(Instrument).Assembly.Location), "Instrument.exe");
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Instrument.exe");
             _process = new Process { StartInfo = new ProcessStartInfo("mono", "\"" + exe + "\" 0 \"" + _answers + "\"") { UseShellExecute = false, RedirectStandardOutput = true } };
             _process.OutputDataReceived += (sender, e) => { lock (_lines) { _lines.Add(e.Data); } };
             _process.Start();
