@@ -39,12 +39,11 @@ namespace PelviRen.Tests
         }
 
         /// <summary>
-        /// The lines of the output from the first one that starts with the marker on (to the end when count is 0)
+        /// Count lines of the output from the first one that starts with the marker on
         /// </summary>
-        public static string[] Lines(string output, string marker, int count = 0)
+        public static string[] Lines(string output, string marker, int count)
         {
-            string[] lines = output.Split(new[] { Environment.NewLine }, StringSplitOptions.None).SkipWhile(line => !line.StartsWith(marker)).ToArray();
-            return count == 0 ? lines : lines.Take(count).ToArray();
+            return output.Split(new[] { Environment.NewLine }, StringSplitOptions.None).SkipWhile(line => !line.StartsWith(marker)).Take(count).ToArray();
         }
     }
 

@@ -177,10 +177,6 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
                     _asyncReplies[portId].Enqueue(task);
                 }
             }
-            if (mode == eMessageMode.Sync)
-            {
-                task.GetAwaiter().GetResult();
-            }
             return task;
         }
 
@@ -233,6 +229,13 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
         #endregion
 
         #region VISA
+        private VisaConnection Connection(int visaConnId)
+        {
+            VisaConnection connection;
+            _connections.TryGetValue(visaConnId, out connection);
+            return connection;
+        }
+
         public virtual int VisaOpen(string ResourceString, ref int Id)
         {
             Id = ++_lastId;
@@ -260,8 +263,8 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
 
         public int VisaClose(int visaConnId)
         {
-            VisaConnection connection;
-            if (!_connections.TryGetValue(visaConnId, out connection))
+            VisaConnection connection = Connection(visaConnId);
+            if (connection == null)
             {
                 return (int)eVisaStatus.VI_ERROR_INV_OBJECT;
             }
@@ -281,8 +284,8 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
 
         public int VisaGetStatus(int visaConnId, int emulationModeStatus = 0)
         {
-            VisaConnection connection;
-            return _connections.TryGetValue(visaConnId, out connection) ? connection.Status : (int)eVisaStatus.VI_ERROR_INV_OBJECT;
+            VisaConnection connection = Connection(visaConnId);
+            return connection == null ? (int)eVisaStatus.VI_ERROR_INV_OBJECT : connection.Status;
         }
 
         public void VisaResetStatus(int visaConnId)
@@ -299,8 +302,8 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
 
         public void VisaGetResource(int visaConnId, ref string resource, string emulationModeGetResource)
         {
-            VisaConnection connection;
-            if (_connections.TryGetValue(visaConnId, out connection))
+            VisaConnection connection = Connection(visaConnId);
+            if (connection != null)
             {
                 resource = connection.Resource;
             }
@@ -308,8 +311,8 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
 
         public int VisaSetAttr(int visaConnId, uint attrName, ulong attrValue)
         {
-            VisaConnection connection;
-            if (!_connections.TryGetValue(visaConnId, out connection))
+            VisaConnection connection = Connection(visaConnId);
+            if (connection == null)
             {
                 return (int)eVisaStatus.VI_ERROR_INV_OBJECT;
             }
@@ -319,22 +322,18 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
 
         public int VisaGetAttr(int visaConnId, uint attrName, ref ulong attrValue, ulong emulationModeAttrValue)
         {
-            VisaConnection connection;
-            if (!_connections.TryGetValue(visaConnId, out connection))
+            VisaConnection connection = Connection(visaConnId);
+            if (connection == null)
             {
                 return (int)eVisaStatus.VI_ERROR_INV_OBJECT;
             }
-            if (!connection.Attributes.TryGetValue(attrName, out attrValue))
-            {
-                return (int)eVisaStatus.VI_ERROR_NSUP_ATTR;
-            }
-            return (int)eVisaStatus.VI_SUCCESS;
+            return connection.Attributes.TryGetValue(attrName, out attrValue) ? (int)eVisaStatus.VI_SUCCESS : (int)eVisaStatus.VI_ERROR_NSUP_ATTR;
         }
 
         public int VisaWrite(int visaConnId, string writeStr)
         {
-            VisaConnection connection;
-            return _connections.TryGetValue(visaConnId, out connection) ? connection.Write(writeStr) : (int)eVisaStatus.VI_ERROR_INV_OBJECT;
+            VisaConnection connection = Connection(visaConnId);
+            return connection == null ? (int)eVisaStatus.VI_ERROR_INV_OBJECT : connection.Write(writeStr);
         }
 
         public int VisaWrite(string writeStr)
@@ -346,32 +345,36 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
         {
             byte[] bytes = new byte[writeLength];
             Marshal.Copy(writeData, bytes, 0, writeLength);
-            VisaConnection connection;
-            return _connections.TryGetValue(visaConnId, out connection) ? connection.Write(bytes) : (int)eVisaStatus.VI_ERROR_INV_OBJECT;
+            VisaConnection connection = Connection(visaConnId);
+            return connection == null ? (int)eVisaStatus.VI_ERROR_INV_OBJECT : connection.Write(bytes);
         }
 
         /// <summary>
-        /// Reads one answer within the timeout given, or the connection's VI_ATTR_TMO_VALUE when none is given
+        /// Sends the command unless it is null, and reads one answer within the timeout given, or the connection's VI_ATTR_TMO_VALUE
         /// </summary>
-        private int Read(int visaConnId, uint? timeoutMsec, out string readStr)
+        private int Query(int visaConnId, string writeStr, uint? timeoutMsec, out string readStr)
         {
             readStr = "";
-            VisaConnection connection;
-            if (!_connections.TryGetValue(visaConnId, out connection))
+            VisaConnection connection = Connection(visaConnId);
+            if (connection == null)
             {
                 return (int)eVisaStatus.VI_ERROR_INV_OBJECT;
+            }
+            if (writeStr != null && connection.Write(writeStr) < 0)
+            {
+                return connection.Status;
             }
             return connection.Read(timeoutMsec ?? connection.Timeout, out readStr);
         }
 
         public int VisaRead(int visaConnId, ref string readStr, int readLength, string emulationModeReadStr)
         {
-            return Read(visaConnId, null, out readStr);
+            return Query(visaConnId, null, null, out readStr);
         }
 
         public int VisaRead(out string readStr, uint timeoutMsec)
         {
-            return Read(DeviceControlStdConnId, timeoutMsec, out readStr);
+            return Query(DeviceControlStdConnId, null, timeoutMsec, out readStr);
         }
 
         /// <summary>
@@ -379,8 +382,8 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
         /// </summary>
         public int VisaReadBinary(int visaConnId, ref int sizeData, ref IntPtr readData, IntPtr emulationModeReadPtr, int emulationModeSizeData)
         {
-            VisaConnection connection;
-            if (!_connections.TryGetValue(visaConnId, out connection))
+            VisaConnection connection = Connection(visaConnId);
+            if (connection == null)
             {
                 return (int)eVisaStatus.VI_ERROR_INV_OBJECT;
             }
@@ -390,13 +393,6 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
             readData = Marshal.AllocHGlobal(bytes.Length);
             Marshal.Copy(bytes, 0, readData, bytes.Length);
             return status;
-        }
-
-        private int Query(int visaConnId, string writeStr, uint? timeoutMsec, out string readStr)
-        {
-            readStr = "";
-            int status = VisaWrite(visaConnId, writeStr);
-            return status < 0 ? status : Read(visaConnId, timeoutMsec, out readStr);
         }
 
         public int VisaQuery(int visaConnId, string writeStr, ref string readStr, int readLength, string emulationModeReadStr)
@@ -453,19 +449,23 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
         /// <returns>count of saved errors</returns>
         public int VisaSaveErrorQueue(int visaConnId)
         {
-            string answer;
-            while (Query(visaConnId, "SYST:ERR?", null, out answer) >= 0 && !answer.StartsWith("0"))
+            VisaConnection connection = Connection(visaConnId);
+            if (connection == null)
             {
-                _connections[visaConnId].SavedErrors.Add(answer.Trim());
+                return -1;
             }
-            VisaConnection connection;
-            return _connections.TryGetValue(visaConnId, out connection) ? connection.SavedErrors.Count : -1;
+            string answer;
+            while (connection.Query("SYST:ERR?", connection.Timeout, out answer) >= 0 && !answer.StartsWith("0"))
+            {
+                connection.SavedErrors.Add(answer.Trim());
+            }
+            return connection.SavedErrors.Count;
         }
 
         public void VisaGetSavedErrors(int visaConnId, ref string buf, int bufsize, string emulationModeSavedErrors)
         {
-            VisaConnection connection;
-            if (_connections.TryGetValue(visaConnId, out connection))
+            VisaConnection connection = Connection(visaConnId);
+            if (connection != null)
             {
                 buf = string.Join("\n", connection.SavedErrors);
                 buf = buf.Substring(0, Math.Min(buf.Length, bufsize));

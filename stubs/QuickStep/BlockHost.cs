@@ -2,6 +2,7 @@
 // plain-text report receiver and runs a recipe step by step, printing the log, each reply and the report.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Reflection;
@@ -29,7 +30,7 @@ namespace RohdeSchwarz.QuickStep.Abstraction.Recipe.Block
                 Console.Error.WriteLine("Usage: QuickStep.exe BLOCK.dll RECIPE");
                 return 2;
             }
-            var steps = RecipeStep.Read(args[1]);
+            List<RecipeStep> steps = RecipeStep.Read(args[1]);
             Type[] blockTypes = Assembly.LoadFrom(args[0]).GetTypes().Where(type => type.IsSubclassOf(typeof(BlockDefinitionBase))).ToArray();
             Type blockType = blockTypes.Single(type => !blockTypes.Any(other => other.BaseType == type));
             string blockId = blockType.Name + "_1";

@@ -104,7 +104,6 @@ namespace RohdeSchwarz.QuickStep.Common
     /// </summary>
     public class BlockInstanceDllInfo
     {
-        public string BlockId;
         public string BlockTypeName;
     }
 }
