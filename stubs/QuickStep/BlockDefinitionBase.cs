@@ -360,11 +360,7 @@ namespace RohdeSchwarz.QuickStep.RuntimeHelper
             {
                 return (int)eVisaStatus.VI_ERROR_INV_OBJECT;
             }
-            if (writeStr != null && connection.Write(writeStr) < 0)
-            {
-                return connection.Status;
-            }
-            return connection.Read(timeoutMsec ?? connection.Timeout, out readStr);
+            return connection.Query(writeStr, timeoutMsec ?? connection.Timeout, out readStr);
         }
 
         public int VisaRead(int visaConnId, ref string readStr, int readLength, string emulationModeReadStr)

@@ -119,12 +119,12 @@ namespace RohdeSchwarz.QuickStep.Common
         }
 
         /// <summary>
-        /// Sends the command and reads its answer
+        /// Sends the command (unless it is null) and reads one answer
         /// </summary>
         public int Query(string command, uint timeoutMsec, out string answer)
         {
             answer = "";
-            return Write(command) < 0 ? Status : Read(timeoutMsec, out answer);
+            return command != null && Write(command) < 0 ? Status : Read(timeoutMsec, out answer);
         }
 
         public void Close()
