@@ -39,6 +39,14 @@ namespace PelviRen.Tests
         }
 
         /// <summary>
+        /// The recipe line that opens the FSW (and, when given, the SMW)
+        /// </summary>
+        public static string Init(Instrument fsw, Instrument smw = null)
+        {
+            return "Init VisaResource=" + fsw.Resource + (smw == null ? "" : " SMW=" + smw.Resource + " useSMW=true") + "\n";
+        }
+
+        /// <summary>
         /// Count lines of the output from the first one that starts with the marker on
         /// </summary>
         public static string[] Lines(string output, string marker, int count)

@@ -10,18 +10,13 @@ namespace PelviRen.Tests
     /// </summary>
     public class InstrumentJobTests
     {
-        private static string Init(Instrument fsw)
-        {
-            return "Init VisaResource=" + fsw.Resource + "\n";
-        }
-
         [Fact]
         public void InitOpensTheFswAsStandardConnectionAndTheSmwAndLogsItsTiming()
         {
             using (Instrument fsw = new Instrument())
             using (Instrument smw = new Instrument())
             {
-                string output = Host.Run("Init VisaResource=" + fsw.Resource + " SMW=" + smw.Resource + " useSMW=true\nSCPIWrite ScpiCmd=\"INIT:CONT OFF\"\n");
+                string output = Host.Run(Host.Init(fsw, smw) + "SCPIWrite ScpiCmd=\"INIT:CONT OFF\"\n");
 
                 Assert.Matches(new Regex(@"^\[TIMING\] NR_BS_TransmitterTests_cond Init: \d+\.\d{4} ms\r?$", RegexOptions.Multiline), output);
                 Assert.Contains("Reply Init: ReplyMessage=\"Init Okay\"", output);
@@ -56,7 +51,7 @@ namespace PelviRen.Tests
         {
             using (Instrument fsw = new Instrument())
             {
-                string output = Host.Run(Init(fsw) + "PrintIdentity\n");
+                string output = Host.Run(Host.Init(fsw) + "PrintIdentity\n");
 
                 Assert.Contains("[NORMAL] B_NR_BS_TransmitterTests(IP: Resource: " + fsw.Resource + ")", output);
             }
@@ -68,7 +63,7 @@ namespace PelviRen.Tests
             using (Instrument fsw = new Instrument())
             using (Instrument smw = new Instrument())
             {
-                Host.Run("Init VisaResource=" + fsw.Resource + " SMW=" + smw.Resource + " useSMW=true\nClose\n");
+                Host.Run(Host.Init(fsw, smw) + "Close\n");
 
                 Assert.True(smw.Printed("closed"));
                 Assert.True(fsw.Printed("closed"));
@@ -80,7 +75,7 @@ namespace PelviRen.Tests
         {
             using (Instrument fsw = new Instrument())
             {
-                string output = Host.Run(Init(fsw) + "SCPIQuery scpiCommand=*IDN? resultType=Numeric\nClose\n", 1);
+                string output = Host.Run(Host.Init(fsw) + "SCPIQuery scpiCommand=*IDN? resultType=Numeric\nClose\n", 1);
 
                 Assert.Contains("[NORMAL] Catch: B_NR_BS_TransmitterTests block closed", output);
                 Assert.True(fsw.Printed("closed"));
@@ -93,7 +88,7 @@ namespace PelviRen.Tests
         {
             using (Instrument fsw = new Instrument("FETC:SUMM:EVM? = 1.25\n"))
             {
-                string output = Host.Run(Init(fsw)
+                string output = Host.Run(Host.Init(fsw)
                     + "SCPIWrite ScpiCmd=\"FREQ:CENT 3500MHZ\"\n"
                     + "SCPIQuery scpiCommand=FREQ:CENT?\n"
                     + "SCPIQuery scpiCommand=FETC:SUMM:EVM? resultType=Numeric\n"
@@ -111,7 +106,7 @@ namespace PelviRen.Tests
         {
             using (Instrument fsw = new Instrument())
             {
-                string output = Host.Run(Init(fsw) + "SCPIWriteTillDone ScpiCmd=INIT:IMM TimeoutMsec=2000\n");
+                string output = Host.Run(Host.Init(fsw) + "SCPIWriteTillDone ScpiCmd=INIT:IMM TimeoutMsec=2000\n");
 
                 Assert.True(fsw.Received("INIT:IMM;*OPC?"));
                 Assert.Contains("Reply SCPIWriteTillDone: Reply=0", output);
@@ -123,7 +118,7 @@ namespace PelviRen.Tests
         {
             using (Instrument fsw = new Instrument("SYST:ERR:COUN? = 0\n"))
             {
-                string output = Host.Run(Init(fsw) + "SCPIWrite ScpiCmd=SYST:ERR:COUN?\nSCPIRead\n");
+                string output = Host.Run(Host.Init(fsw) + "SCPIWrite ScpiCmd=SYST:ERR:COUN?\nSCPIRead\n");
 
                 Assert.Contains("Reply SCPIRead: reply=\"0\\n\"", output);
             }
@@ -136,7 +131,7 @@ namespace PelviRen.Tests
         {
             using (Instrument fsw = new Instrument())
             {
-                string output = Host.Run(Init(fsw) + step + "\n", 1);
+                string output = Host.Run(Host.Init(fsw) + step + "\n", 1);
 
                 Assert.Contains("[ERR] Recipe line 2: " + failure, output);
             }
