@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using RohdeSchwarz.QuickStep.Common.Exception;
 using RohdeSchwarz.QuickStep.Abstraction;
@@ -93,14 +94,14 @@ namespace PelviRen
                 SMW = 1;
                 VisaOpen(Data.SMW, ref SMW);
 
-                if (VisaStdGetStatus() < 0)
+                if (VisaGetStatus(SMW) < 0)
                 {
                     sReturn = "Init Failed";
-                    if (VisaStdGetStatus() == -1073807343) // VI_ERROR_RSRC_NFOUND
+                    if (VisaGetStatus(SMW) == -1073807343) // VI_ERROR_RSRC_NFOUND
                     {
                         throw new BlockException("VISA device not found. Device Init with Resource " + Data.SMW + " failed!");
                     }
-                    throw new BlockException("Initialize Visa device failed with ErrorCode " + VisaGetStatus(DeviceControlStdConnId).ToString() + "!");
+                    throw new BlockException("Initialize Visa device failed with ErrorCode " + VisaGetStatus(SMW).ToString() + "!");
                 }
                 else
                 {
@@ -131,7 +132,7 @@ namespace PelviRen
 
         public override ReplyCloseType Close(CloseType Data)
         {
-            if (useSMW)
+            if (SMW != 0)
             {
                 VisaClose(SMW);
             }
@@ -282,13 +283,14 @@ namespace PelviRen
                 }
             }
 
-            VisaStdWrite("DISP:TRACE1:Y:RLEV " + Data.RefLev.ToString());
-            VisaStdWrite("DISP:TRAC:Y:RLEV:OFFS " + Data.Attenuation.ToString());
-            VisaStdQuery("FREQ:CENT " + Carriers[0].Frequency.ToString() + "MHZ;*OPC?", ref sAnswer, 100, "1");
+            VisaStdWrite("DISP:TRACE1:Y:RLEV " + Data.RefLev.ToString(CultureInfo.InvariantCulture));
+            VisaStdWrite("DISP:TRAC:Y:RLEV:OFFS " + Data.Attenuation.ToString(CultureInfo.InvariantCulture));
+            VisaStdQuery("FREQ:CENT " + Carriers[0].Frequency.ToString(CultureInfo.InvariantCulture) + "MHZ;*OPC?", ref sAnswer, 100, "1");
 
             ////// signal generation has to be done prior to setting FSW! ////
             // Setting up Test Model
             //NR-FR1-TM1.1, NR-FR1-TM1.2, NR-FR1-TM2, NR-FR1-TM2a, NR-FR1-TM3.1, NR-FR1-TM3.1a, NR-FR1-TM3.2, NR-FR1-TM3.3
+            TMstring = null;
             if (TM != 0)
             {
                 if (iDeployment < 2)
@@ -336,7 +338,7 @@ namespace PelviRen
             VisaStdQuery("CONF:NR5G:NOCC " + iNoCC.ToString() + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:DFR " + Deploy_SCPI[iDeployment] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:BW " + ChannelBW_SCPI[Carriers[0].ChannelBW] + ";*OPC?", ref sAnswer, 100, "1");
-            if (TM != 0)
+            if (TMstring != null)
             {
                 VisaStdWrite(TMstring);
                 VisaStdQuery("*OPC?", ref sAnswer, 100, "1");
@@ -398,7 +400,7 @@ namespace PelviRen
             VisaStdQuery("*OPC?", ref sAnswer, 100, "1");// Measurement EVM
             VisaStdWriteAndWaitTillDone("INIT:IMM", 10000, true);
             VisaStdQuery("FETC:SUMM:OSTP:AVER?", ref sAnswer, 100, "-999.9");
-            dHighPower = Double.Parse(sAnswer);
+            dHighPower = Double.Parse(sAnswer, CultureInfo.InvariantCulture);
 
             MessageBox.Show("Press OK, when the Basestation transmits the signal for the second measurement.");
 
@@ -414,7 +416,7 @@ namespace PelviRen
             VisaStdQuery("*OPC?", ref sAnswer, 100, "1");// Measurement EVM
             VisaStdWriteAndWaitTillDone("INIT:IMM", 10000, true);
             VisaStdQuery("FETC:SUMM:OSTP:AVER?", ref sAnswer, 100, "-999.9");
-            dLowPower = Double.Parse(sAnswer);
+            dLowPower = Double.Parse(sAnswer, CultureInfo.InvariantCulture);
 
             dDynRange = dHighPower - dLowPower;
 
@@ -462,7 +464,7 @@ namespace PelviRen
             VisaStdQuery("CONF:NR5G:NOCC " + iNoCC.ToString() + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:DFR " + Deploy_SCPI[iDeployment] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:BW " + ChannelBW_SCPI[Carriers[0].ChannelBW] + ";*OPC?", ref sAnswer, 100, "1");
-            if (TM != 0)
+            if (TMstring != null)
             {
                 VisaStdWrite(TMstring);
                 VisaStdQuery("*OPC?", ref sAnswer, 100, "1");
@@ -546,7 +548,7 @@ namespace PelviRen
             VisaStdQuery("CONF:NR5G:NOCC " + iNoCC.ToString() + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:DFR " + Deploy_SCPI[iDeployment] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:BW " + ChannelBW_SCPI[Carriers[0].ChannelBW] + ";*OPC?", ref sAnswer, 100, "1");
-            if (TM != 0)
+            if (TMstring != null)
             {
                 VisaStdWrite(TMstring);
                 VisaStdQuery("*OPC?", ref sAnswer, 100, "1");
@@ -594,7 +596,7 @@ namespace PelviRen
             VisaStdQuery("CONF:NR5G:NOCC " + iNoCC.ToString() + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:DFR " + Deploy_SCPI[iDeployment] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:BW " + ChannelBW_SCPI[Carriers[0].ChannelBW] + ";*OPC?", ref sAnswer, 100, "1");
-            if (TM != 0)
+            if (TMstring != null)
             {
                 VisaStdWrite(TMstring);
                 VisaStdQuery("*OPC?", ref sAnswer, 100, "1");
@@ -605,14 +607,17 @@ namespace PelviRen
 
             VisaStdWrite("*CLS");
             VisaStdWriteAndWaitTillDone("INIT:IMM", 5000, true);
-            VisaStdQuery("FETC:TAER:CC1:AP1001?", ref sAnswer, 100, "-999.0"); // Reference timing
-            if (sAnswer != "" && sAnswer != "NAN\n")
+            for (int i = 0; i < Data.Layers + 1; i++)
             {
-                dTimeAlign[0] = double.Parse(sAnswer);
-                dTimeAlign[0] = dTimeAlign[0] * 1000000000;
+                VisaStdQuery("FETC:TAER:CC1:AP" + (1001 + i).ToString() + "?", ref sAnswer, 100, "-999.0"); // Timing of Tx(i + 2) against the reference
+                if (sAnswer != "" && sAnswer != "NAN\n")
+                {
+                    dTimeAlign[i] = double.Parse(sAnswer, CultureInfo.InvariantCulture);
+                    dTimeAlign[i] = dTimeAlign[i] * 1000000000;
+                }
+                else
+                    dTimeAlign[i] = -9999999999.0;
             }
-            else
-                dTimeAlign[0] = -9999999999.0;
 
             int dummy5 = VisaStdGetConnId();
             sAnswer = this.ErrorCheck(dummy5);
@@ -967,7 +972,7 @@ namespace PelviRen
 
             // Measure the ERP of the DL channel used
             VisaStdQuery("DISP:TRACE1:Y:RLEV?", ref sAnswer, 100, "0.0");
-            Erpout = double.Parse(sAnswer);
+            Erpout = double.Parse(sAnswer, CultureInfo.InvariantCulture);
 
             //Transmitter Intermodulation, generate interfering signal
             if (useSMW == true)
@@ -980,9 +985,9 @@ namespace PelviRen
                 VisaQuery(SMW, "*OPC?", ref sAnswer, 10, "Demo 1");
                 VisaWriteAndWaitTillDone(SMW, "SOUR1:BB:NR5G:STAT ON", 30000, false);
 
-                VisaWrite(SMW, "SOUR1:POW:OFFS " + AttenuationSMW.ToString());
-                VisaWrite(SMW, "SOUR1:POW " + (Erpout - 30).ToString()); //Power = Power - 30
-                VisaWrite(SMW, "SOUR1:FREQ " + fGap.ToString() + "MHz");
+                VisaWrite(SMW, "SOUR1:POW:OFFS " + AttenuationSMW.ToString(CultureInfo.InvariantCulture));
+                VisaWrite(SMW, "SOUR1:POW " + (Erpout - 30).ToString(CultureInfo.InvariantCulture)); //Power = Power - 30
+                VisaWrite(SMW, "SOUR1:FREQ " + fGap.ToString(CultureInfo.InvariantCulture) + "MHz");
                 VisaQuery(SMW, "OUTP1:STAT ON;*OPC?", ref sAnswer, 10, "Demo 1");
             }
 
@@ -1127,16 +1132,20 @@ namespace PelviRen
             string sInit = "Init Okay";
             string dummy = "";
 
+            if (SMW != 0)
+            {
+                VisaClose(SMW);
+            }
             VisaOpen(Data.SMW, ref SMW);
 
-            if (VisaStdGetStatus() < 0)
+            if (VisaGetStatus(SMW) < 0)
             {
                 sInit = "Init Failed";
-                if (VisaStdGetStatus() == -1073807343) // VI_ERROR_RSRC_NFOUND
+                if (VisaGetStatus(SMW) == -1073807343) // VI_ERROR_RSRC_NFOUND
                 {
                     throw new BlockException("VISA device not found. Device Init with Resource " + Data.SMW + " failed!");
                 }
-                throw new BlockException("Initialize Visa device failed with ErrorCode " + VisaGetStatus(DeviceControlStdConnId).ToString() + "!");
+                throw new BlockException("Initialize Visa device failed with ErrorCode " + VisaGetStatus(SMW).ToString() + "!");
             }
             else
             {
@@ -1161,8 +1170,8 @@ namespace PelviRen
                 SendLogConsole(RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogLevel.NORMAL, RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogColor.Orange, "MIMO Test not supported by demo setup!");
             }
 
-            VisaWrite(SMW, "SOUR" + (Data.RFpath + 1).ToString() + ":FREQ:CW " + Carriers[0].Frequency.ToString() + " MHZ");
-            VisaWrite(SMW, "SOUR" + (Data.RFpath + 1).ToString() + ":POW " + System.Convert.ToString(myPower));
+            VisaWrite(SMW, "SOUR" + (Data.RFpath + 1).ToString() + ":FREQ:CW " + Carriers[0].Frequency.ToString(CultureInfo.InvariantCulture) + " MHZ");
+            VisaWrite(SMW, "SOUR" + (Data.RFpath + 1).ToString() + ":POW " + System.Convert.ToString(myPower, CultureInfo.InvariantCulture));
             VisaWrite(SMW, "OUTP" + (Data.RFpath + 1).ToString() + ":STAT ON");
             VisaWrite(SMW, "SOUR" + (Data.RFpath + 1).ToString() + ":BB:NR5G:NODE:CELL0:CARD LT3");
             VisaWrite(SMW, "SOUR" + (Data.RFpath + 1).ToString() + ":BB:NR5G:NODE:CELL0:CBW " + ChannelBW_SCPI[Carriers[0].ChannelBW]);
@@ -1194,11 +1203,11 @@ namespace PelviRen
 
             VisaStdWriteAndWaitTillDone("INIT:IMM", 10000, true);
             VisaStdQuery("FETC:SUMM:POW?", ref sAnswer, 100, "-999.9");
-            Power = Double.Parse(sAnswer);
+            Power = Double.Parse(sAnswer, CultureInfo.InvariantCulture);
             VisaStdQuery("FETC:SUMM:EVM?", ref sAnswer, 100, "999.9");
-            EVM = Double.Parse(sAnswer);
+            EVM = Double.Parse(sAnswer, CultureInfo.InvariantCulture);
             VisaStdQuery("FETC:SUMM:FERR?", ref sAnswer, 100, "999999999999.9");
-            FreqErr = Double.Parse(sAnswer);
+            FreqErr = Double.Parse(sAnswer, CultureInfo.InvariantCulture);
 
             return iRetVal;
         }
@@ -1214,7 +1223,7 @@ namespace PelviRen
             VisaStdWrite("POW:ACH:PRES OBW");
 
             //Loading channel settings
-            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString() + "MHz");
+            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString(CultureInfo.InvariantCulture) + "MHz");
             VisaStdWrite("POW:ACH:BWID " + ChannelBW_MHZ[Carriers[0].ChannelBW] + "MHz");
 
             if (Duplex == 1) // TDD
@@ -1223,7 +1232,7 @@ namespace PelviRen
                 if (useGating)
                 {
                     VisaStdWrite(":SENS:SWE:EGAT ON");
-                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength) + "ms");
+                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength, CultureInfo.InvariantCulture) + "ms");
                 }
                 else
                 {
@@ -1276,10 +1285,11 @@ namespace PelviRen
                 case 11: //90
                 case 12: //100
                 case 13: //200
+                case 14: //400
                     VisaStdWrite("Band 10kHz");
                     VisaStdWrite("Band:VID 1MHz");
                     VisaStdWrite("SWE:POIN 1001");
-                    VisaStdWrite("FREQ:SPAN " + 20 * (Carriers[0].ChannelBW - 2) + "MHZ");
+                    VisaStdWrite("FREQ:SPAN " + 2 * ChannelBW_MHZ[Carriers[0].ChannelBW] + "MHZ");
                     break;
             }
 
@@ -1290,7 +1300,7 @@ namespace PelviRen
             VisaStdQuery("*OPC?", ref sAnswer, 100, "Demo: 1");
             VisaStdWriteAndWaitTillDone("INIT:IMM", 10000, true);
             VisaStdQuery("CALC:MARK:FUNC:POW:RES? OBW", ref sAnswer, 100, "10000000");
-            dOBW = Double.Parse(sAnswer) * 0.000001;
+            dOBW = Double.Parse(sAnswer, CultureInfo.InvariantCulture) * 0.000001;
 
             return dOBW;
         }
@@ -1311,10 +1321,10 @@ namespace PelviRen
             VisaStdWrite("INIT:CONT OFF");
 
             //Loading channel settings
-            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString() + "MHz");
+            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString(CultureInfo.InvariantCulture) + "MHz");
             VisaStdQuery("CONF:NR5G:DL:CC1:DFR " + Deploy_SCPI[iDeployment] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:BW " + ChannelBW_SCPI[Carriers[0].ChannelBW] + ";*OPC?", ref sAnswer, 100, "1");
-            if (TM != 0)
+            if (TMstring != null)
             {
                 VisaStdWrite(TMstring);
                 VisaStdQuery("*OPC?", ref sAnswer, 100, "1");
@@ -1325,7 +1335,7 @@ namespace PelviRen
                 if (useGating)
                 {
                     VisaStdWrite(":SENS:SWE:EGAT ON");
-                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength) + "ms");
+                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength, CultureInfo.InvariantCulture) + "ms");
                 }
                 else
                 {
@@ -1393,7 +1403,7 @@ namespace PelviRen
             VisaStdWrite("INIT:CONT OFF");
 
             //Loading channel settings
-            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString() + "MHz");
+            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString(CultureInfo.InvariantCulture) + "MHz");
             VisaStdQuery("CONF:NR5G:DL:CC1:DFR " + Deploy_SCPI[iDeployment] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:BW " + ChannelBW_SCPI[Carriers[0].ChannelBW] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdWrite("CONF:LDIR DL");
@@ -1405,7 +1415,7 @@ namespace PelviRen
                 if (useGating)
                 {
                     VisaStdWrite(":SENS:SWE:EGAT ON");
-                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength) + "ms");
+                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength, CultureInfo.InvariantCulture) + "ms");
                 }
                 else
                 {
@@ -1422,8 +1432,8 @@ namespace PelviRen
 
             VisaStdQuery("*OPC?", ref sAnswer, 10, "Demo: 1");
             //Stetting the measurement BW and spacing
-            VisaStdWrite("POW:ACH:BWID:ACH " + MeasurementBW.ToString() + "MHZ");
-            VisaStdWrite("POW:ACH:SPAC:ACH " + Spacing.ToString() + "MHZ");
+            VisaStdWrite("POW:ACH:BWID:ACH " + MeasurementBW.ToString(CultureInfo.InvariantCulture) + "MHZ");
+            VisaStdWrite("POW:ACH:SPAC:ACH " + Spacing.ToString(CultureInfo.InvariantCulture) + "MHZ");
             VisaStdWrite("CALC:LIM:ACP:ACH:ABS:STAT ON");
             VisaStdWrite("CALC:LIM:ACP:ACH:REL:STAT ON");
 
@@ -1447,11 +1457,11 @@ namespace PelviRen
             VisaStdWrite("SYST:DISP:UPD ON");
 
             //Channel settings
-            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString() + "MHz");
+            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString(CultureInfo.InvariantCulture) + "MHz");
             VisaStdQuery("CONF:NR5G:DL:CC1:DFR " + Deploy_SCPI[iDeployment] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:BW " + ChannelBW_SCPI[Carriers[0].ChannelBW] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdWrite("CONF:LDIR DL");
-            if (TM != 0)
+            if (TMstring != null)
             {
                 VisaStdWrite(TMstring);
                 VisaStdQuery("*OPC?", ref sAnswer, 100, "1");
@@ -1464,7 +1474,7 @@ namespace PelviRen
                 if (useGating)
                 {
                     VisaStdWrite(":SENS:SWE:EGAT ON");
-                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength) + "ms");
+                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength, CultureInfo.InvariantCulture) + "ms");
                 }
                 else
                 {
@@ -1506,7 +1516,7 @@ namespace PelviRen
             VisaStdWrite("CONF:MEAS ESP");
 
             //Channel settings
-            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString() + "MHz");
+            VisaStdWrite("SENS:FREQ:CENT  " + Carriers[0].Frequency.ToString(CultureInfo.InvariantCulture) + "MHz");
             VisaStdQuery("CONF:NR5G:DL:CC1:DFR " + Deploy_SCPI[iDeployment] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdQuery("CONF:NR5G:DL:CC1:BW " + ChannelBW_SCPI[Carriers[0].ChannelBW] + ";*OPC?", ref sAnswer, 100, "1");
             VisaStdWrite("CONF:LDIR DL");
@@ -1518,7 +1528,7 @@ namespace PelviRen
                 if (useGating)
                 {
                     VisaStdWrite(":SENS:SWE:EGAT ON");
-                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength) + "ms");
+                    VisaStdWrite(":SENS:SWE:EGAT:LENG " + System.Convert.ToString(gateLength, CultureInfo.InvariantCulture) + "ms");
                 }
                 else
                 {
@@ -1539,7 +1549,7 @@ namespace PelviRen
                 VisaStdWrite("ESP:RANGE" + i.ToString() + ":SWE:TIME:AUTO ON");
             }
 
-            VisaStdWrite("FREQ:SPAN " + Span.ToString() + "MHZ");
+            VisaStdWrite("FREQ:SPAN " + Span.ToString(CultureInfo.InvariantCulture) + "MHZ");
             VisaStdQuery("*OPC?", ref sAnswer, 10, "Demo: 1");
             VisaStdWriteAndWaitTillDone("INIT:IMM", 80000, true);
 
@@ -1632,7 +1642,7 @@ namespace PelviRen
             if (values.Length != 0)
             {
                 for (int jj = 0; jj < 5; jj++)
-                    dPower[jj] = Double.Parse(values[jj]);
+                    dPower[jj] = Double.Parse(values[jj], CultureInfo.InvariantCulture);
             }
             return values.Length;
         }
@@ -1653,10 +1663,10 @@ namespace PelviRen
                 iNoOfSubRanges = values.Length / iVal;
                 for (int jj = 0; jj < iNoOfSubRanges; jj++)
                 {
-                    StartFrequency[jj] = Double.Parse(values[jj * iVal + 1]) * 0.000001;
-                    StopFrequency[jj] = Double.Parse(values[jj * iVal + 2]) * 0.000001;
-                    RBW[jj] = Double.Parse(values[jj * iVal + 3]) * 0.000001;
-                    Power[jj] = Double.Parse(values[jj * iVal + 5]);
+                    StartFrequency[jj] = Double.Parse(values[jj * iVal + 1], CultureInfo.InvariantCulture) * 0.000001;
+                    StopFrequency[jj] = Double.Parse(values[jj * iVal + 2], CultureInfo.InvariantCulture) * 0.000001;
+                    RBW[jj] = Double.Parse(values[jj * iVal + 3], CultureInfo.InvariantCulture) * 0.000001;
+                    Power[jj] = Double.Parse(values[jj * iVal + 5], CultureInfo.InvariantCulture);
                 }
             }
             else
@@ -1672,7 +1682,7 @@ namespace PelviRen
             if (values.Length != 0)
             {
                 for (int jj = 0; jj < 3; jj++)
-                    dPower_ACLR[iter, jj] = Double.Parse(values[jj]);
+                    dPower_ACLR[iter, jj] = Double.Parse(values[jj], CultureInfo.InvariantCulture);
             }
             return values.Length;
         }
@@ -1683,14 +1693,14 @@ namespace PelviRen
 
             if (strAnswer != "")
             {
-                dOffPower[0] = Double.Parse(values[3]);
-                dTransPeriod[0] = Double.Parse(values[5]);
-                dTransPeriod[1] = Double.Parse(values[6]);
+                dOffPower[0] = Double.Parse(values[3], CultureInfo.InvariantCulture);
+                dTransPeriod[0] = Double.Parse(values[5], CultureInfo.InvariantCulture);
+                dTransPeriod[1] = Double.Parse(values[6], CultureInfo.InvariantCulture);
                 if (values.Length > 7)
                 {
-                    dOffPower[1] = Double.Parse(values[10]);
-                    dTransPeriod[2] = Double.Parse(values[12]);
-                    dTransPeriod[3] = Double.Parse(values[13]);
+                    dOffPower[1] = Double.Parse(values[10], CultureInfo.InvariantCulture);
+                    dTransPeriod[2] = Double.Parse(values[12], CultureInfo.InvariantCulture);
+                    dTransPeriod[3] = Double.Parse(values[13], CultureInfo.InvariantCulture);
                 }
             }
             else

@@ -26,24 +26,29 @@ namespace PelviRen.Tests
             }
         }
 
-        [Fact]
-        public void InitOfAnFswThatNothingAnswersFailsWithDeviceNotFound()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void InitOfAnFswOrSmwThatNothingAnswersFailsWithDeviceNotFound(bool smw)
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
             string resource = "TCPIP::127.0.0.1::" + ((IPEndPoint)listener.LocalEndpoint).Port + "::SOCKET";
             listener.Stop();
 
-            string output = Host.Run("Init VisaResource=" + resource + "\nOpen\n", 1);
-
-            Assert.Equal(new[]
+            using (Instrument fsw = new Instrument())
             {
-                "[ERR] Recipe line 1: Init failed: VISA device not found. Device Init with Resource " + resource + " failed!",
-                "[VERBOSE] CatchFunction for block B_NR_BS_TransmitterTests not implemented yet!",
-                "[NORMAL] Catch: B_NR_BS_TransmitterTests block closed",
-                "Reply Catch:",
-                "Reply DeleteUserBlock:",
-            }, Host.Lines(output, "[ERR]", 5));
+                string output = Host.Run("Init VisaResource=" + (smw ? fsw.Resource + " SMW=" + resource + " useSMW=true" : resource) + "\nOpen\n", 1);
+
+                Assert.Equal(new[]
+                {
+                    "[ERR] Recipe line 1: Init failed: VISA device not found. Device Init with Resource " + resource + " failed!",
+                    "[VERBOSE] CatchFunction for block B_NR_BS_TransmitterTests not implemented yet!",
+                    "[NORMAL] Catch: B_NR_BS_TransmitterTests block closed",
+                    "Reply Catch:",
+                    "Reply DeleteUserBlock:",
+                }, Host.Lines(output, "[ERR]", 5));
+            }
         }
 
         [Fact]
