@@ -74,7 +74,7 @@ namespace PelviRen
 
             // Try to init the visa device:
             Worker.Open(Data.VisaResource);
-            SetForceCommand((bool) Data.ForceScpi);
+            SetForceCommand(Data.ForceScpi);
             if (VisaStdGetStatus() < 0)
             {
                 sReturn = "Init Failed";
@@ -346,8 +346,7 @@ namespace PelviRen
             if (Data.DCIgnore == true)
                 VisaStdQuery("CONF:NR5G:DL:CC1:IDC ON;*OPC?", ref sAnswer, 100, "1");
             Demodulation(out dPower, out dEVM, out dFreqErr);
-            int dummy6 = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(dummy6);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.2 Output Power");
             if (Data.DCIgnore == true)
@@ -420,8 +419,7 @@ namespace PelviRen
 
             dDynRange = dHighPower - dLowPower;
 
-            int dummy31 = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(dummy31);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.3.3 Total power dynamic range");
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "Basestation supports 256QAM: " + Data.supports256QAM.ToString());
@@ -492,8 +490,7 @@ namespace PelviRen
             VisaStdWriteAndWaitTillDone("INIT:IMM", 15000, false);
             VisaStdQuery("TRAC2:DATA? LIST", ref sAnswer, 1000, "9999.0,999.0,99999.0,99999.0,999999.0,9999999.0,99999999.0");
             int iNoMeasPer = SetMeasurementResultsTxOnOff(sAnswer, ref dOffPower, ref dTransPeriod);
-            int dummy5 = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(dummy5);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.4 Transmit On / Off");
             SendSyncLineFeed(B_NR_BS_TransmitterTestsPorts.BlockOutPort, 1);
@@ -556,8 +553,7 @@ namespace PelviRen
             if (Data.DCIgnore == true)
                 VisaStdQuery("CONF:NR5G:DL:CC1:IDC ON;*OPC?", ref sAnswer, 100, "1");
             Demodulation(out dPower, out dEVM, out dFreqErr);
-            int dummy5 = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(dummy5);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.5.2 Frequency Error");
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.5.3 Modulation Quality");
@@ -619,8 +615,7 @@ namespace PelviRen
                     dTimeAlign[i] = -9999999999.0;
             }
 
-            int dummy5 = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(dummy5);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.5.3 Time Alignment Error (TAE)");
             SendSyncLineFeed(B_NR_BS_TransmitterTestsPorts.BlockOutPort, 1);
@@ -653,8 +648,7 @@ namespace PelviRen
             VisaStdQuery("CALC:MARK:FUNC:POW:SEL OBW;*OPC?", ref sAnswer, 100, "1");
             dOccBW = OBW();
 
-            int dummy6 = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(dummy6);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.6.2 Occupied Bandwidth");
             SendSyncCreateTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table3", 5, 2, "40;15;15;20;10");
@@ -672,18 +666,15 @@ namespace PelviRen
          ****************************************************************/
         public override ReplyTx_6_6_3_ACLRType Tx_6_6_3_ACLR(Tx_6_6_3_ACLRType Data)
         {
-            int iRetVal;
-            int iDummy;
             double[] dPowers = new double[16];
             bool bPassed;
 
             // Experiment: ACLR
             SendLogConsole(eLogLevel.ALWAYS, eLogColor.Green, "Executing Tx_6_6_3_ACLR test.");
 
-            iRetVal = ACLR(Data.NoiseCancel, Data.AdjChann, BSType, ref dPowers, out bPassed);
+            ACLR(Data.NoiseCancel, Data.AdjChann, BSType, ref dPowers, out bPassed);
 
-            iDummy = VisaStdGetConnId();
-            sAnswer = ErrorCheck(iDummy);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.6.3 Adjacent Channel Leakage Ratio (ACLR)");
             SendSyncCreateTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table4", 5, 7, "40;15;15;20;10");
@@ -727,8 +718,7 @@ namespace PelviRen
 
             iNoRows = SEM(Data.Category, ref StartFrequency, ref StopFrequency, ref RBW, ref Power, out bPassed);
 
-            int dummy6 = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(dummy6);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.6.4 Operating Band Unwanted Emmissions (SEM)");
             SendSyncCreateTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table5", 5, iNoRows + 2, "18;26;26;15;15");
@@ -768,12 +758,9 @@ namespace PelviRen
 
             SendLogConsole(RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogLevel.ALWAYS, RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogColor.Green, "Executing Tx_6_6_5_SpuriousEmissions test.");
 
-            int iNoSubRanges;
+            int iNoSubRanges = SpurEmissions(Data.Category, ref StartFrequency, ref StopFrequency, ref RBW, ref Power, out bPassed);
 
-            iNoSubRanges = SpurEmissions(Data.Category, ref StartFrequency, ref StopFrequency, ref RBW, ref Power, out bPassed);
-
-            int dummy6 = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(dummy6);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncAddMessage(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "QS_Message_Body1", false, "6.6.5 Transmitter spurious emissions");
 
@@ -817,7 +804,6 @@ namespace PelviRen
             double[,] dPowerACLR;
             double[] ACLR_Channel;
             int NoSubRanges_SEM, NoSubRanges_Spur;
-            int iRetVal;
 
             int maxNoMeas_SEM = 14; //7 ranges with 2 sides each
             double[] StartFrequency_SEM = new double[maxNoMeas_SEM];
@@ -1002,8 +988,7 @@ namespace PelviRen
                 ACLR_Intermod(BSType, fOffset[i], System.Math.Abs(fStart[i] - Carriers[0].Frequency), i, ref dPowerACLR);
             }
 
-            iRetVal = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(iRetVal);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncCreateTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table7", 5, 5, "20;20;20;20;20");
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table7", 0, 0, "QS_Table_Cell1", "ACLR Product; Frequency (MHz); Bandwidth (MHz); Calc Freq (MHz); Calc BW (MHz)");
@@ -1070,13 +1055,11 @@ namespace PelviRen
             SendSyncLineFeed(B_NR_BS_TransmitterTestsPorts.BlockOutPort, 1);
 
             //Operating band unwanted emissions (SEM) 
-            maxBW = 0;
             maxBW = FindBiggestBW(fIntermod_2_1, fIntermod_2_2);
 
             NoSubRanges_SEM = SEM_Intermod(Data.Category, BW[Carriers[0].ChannelBW] + 2 * maxBW, ref StartFrequency_SEM, ref StopFrequency_SEM, ref RBW_SEM, ref Power_SEM, out bPassed_SEM);
 
-            iRetVal = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(iRetVal);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncCreateTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table8", 5, NoSubRanges_SEM + 1, "");
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table8", 0, 0, "QS_Table_Cell1", "SEM (Range); Start (MHz); Stop (MHz); RBW (MHz); Level (dBm)");
@@ -1098,8 +1081,7 @@ namespace PelviRen
             // Spurious Emissions
             NoSubRanges_Spur = SpurEmissions(Data.Category, ref StartFrequency_Spur, ref StopFrequency_Spur, ref RBW_Spur, ref Power_Spur, out bPassed_Spur);
 
-            iRetVal = VisaStdGetConnId();
-            sAnswer = this.ErrorCheck(iRetVal);
+            sAnswer = ErrorCheck(VisaStdGetConnId());
 
             SendSyncCreateTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table9", 5, NoSubRanges_Spur + 1, "");
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table9", 0, 0, "QS_Table_Cell1", "Spurious; Start (MHz); Stop (MHz); RBW (MHz); Level (dBm)");
@@ -1129,7 +1111,6 @@ namespace PelviRen
         public override ReplyTx_DemoSMWType Tx_DemoSMW(Tx_DemoSMWType Data)
         {
             string[] BW_TM = { "15kHz", "30kHz", "60kHz", "120kHz" };
-            string sInit = "Init Okay";
             string dummy = "";
 
             if (SMW != 0)
@@ -1140,16 +1121,11 @@ namespace PelviRen
 
             if (VisaGetStatus(SMW) < 0)
             {
-                sInit = "Init Failed";
                 if (VisaGetStatus(SMW) == -1073807343) // VI_ERROR_RSRC_NFOUND
                 {
                     throw new BlockException("VISA device not found. Device Init with Resource " + Data.SMW + " failed!");
                 }
                 throw new BlockException("Initialize Visa device failed with ErrorCode " + VisaGetStatus(SMW).ToString() + "!");
-            }
-            else
-            {
-                sInit = "Init Okay";
             }
 
             VisaQuery(SMW, "SYST:ERR:ALL?", ref sAnswer, 20, "Demo RUN");
@@ -1199,8 +1175,6 @@ namespace PelviRen
         //Functions for demodulation
         int Demodulation(out double Power, out double EVM, out double FreqErr)
         {
-            int iRetVal = 0;
-
             VisaStdWriteAndWaitTillDone("INIT:IMM", 10000, true);
             VisaStdQuery("FETC:SUMM:POW?", ref sAnswer, 100, "-999.9");
             Power = Double.Parse(sAnswer, CultureInfo.InvariantCulture);
@@ -1209,7 +1183,7 @@ namespace PelviRen
             VisaStdQuery("FETC:SUMM:FERR?", ref sAnswer, 100, "999999999999.9");
             FreqErr = Double.Parse(sAnswer, CultureInfo.InvariantCulture);
 
-            return iRetVal;
+            return 0;
         }
 
         //Functions for OBW
@@ -1622,8 +1596,7 @@ namespace PelviRen
             }
 
             VisaStdQuery("TRAC2:DATA? LIST", ref sAnswer, 5000, "9999.0,999.0,99999.0,99999.0,999999.0,9999999.0,99999999.0,9999999,9999.0,9999.0,9999.0");
-            int iRows = SetMeasurementResults(sAnswer, ref StartFrequency, ref StopFrequency, ref RBW, ref Power);
-            return iRows;
+            return SetMeasurementResults(sAnswer, ref StartFrequency, ref StopFrequency, ref RBW, ref Power);
         }
 
         /****************************************************************************
@@ -1712,8 +1685,7 @@ namespace PelviRen
 
         private double FindBiggestBW(double[] Array1, double[] Array2)
         {
-            double BW;
-            BW = 0;
+            double BW = 0;
             foreach (double data1 in Array1)
             {
                 if (BW < data1)
