@@ -373,8 +373,8 @@ namespace PelviRen
             double dHighPower = -999.000;
             double dLowPower = -999.000;
             double dDynRange = -999.9;
-            string strDummy = "";
-            string strDummy2 = "";
+            string strTestModelHigh = "";
+            string strTestModelLow = "";
 
             //Demodulation
             VisaStdQuery("INST:SEL NR5G;*OPC?", ref sAnswer, 100, "1");
@@ -384,18 +384,18 @@ namespace PelviRen
             {
                 if (Data.powerbackkoff == true)
                 {
-                    strDummy = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM3_1__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
+                    strTestModelHigh = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM3_1__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
                 }
                 else
                 {
-                    strDummy = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM3_1a__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
+                    strTestModelHigh = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM3_1a__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
                 }
             }
             else
             {
-                strDummy = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM3_1__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
+                strTestModelHigh = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM3_1__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
             }
-            VisaStdWrite(strDummy);
+            VisaStdWrite(strTestModelHigh);
             VisaStdQuery("*OPC?", ref sAnswer, 100, "1");// Measurement EVM
             VisaStdWriteAndWaitTillDone("INIT:IMM", 10000, true);
             VisaStdQuery("FETC:SUMM:OSTP:AVER?", ref sAnswer, 100, "-999.9");
@@ -405,13 +405,13 @@ namespace PelviRen
 
             if (Data.supports256QAM == true)
             {
-                strDummy2 = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM2a__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
+                strTestModelLow = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM2a__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
             }
             else
             {
-                strDummy2 = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM2__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
+                strTestModelLow = "MMEM:LOAD:TMOD:CC1 'NR-FR1-TM2__" + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_SCPI[SCS] + "'";
             }
-            VisaStdWrite(strDummy2);
+            VisaStdWrite(strTestModelLow);
             VisaStdQuery("*OPC?", ref sAnswer, 100, "1");// Measurement EVM
             VisaStdWriteAndWaitTillDone("INIT:IMM", 10000, true);
             VisaStdQuery("FETC:SUMM:OSTP:AVER?", ref sAnswer, 100, "-999.9");
@@ -427,10 +427,10 @@ namespace PelviRen
             SendSyncCreateTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 4, 4, "30;40;20;10");
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 0, 0, "QS_Table_Cell1", "Parameter; used Test Model; Value; Unit");
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 0, 1, "QS_Table_Cell1", "OSTP1; ; ;dBm");
-            SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 1, 1, "QS_Table_Cell1", strDummy.Substring(27).Replace("'", ""));
+            SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 1, 1, "QS_Table_Cell1", strTestModelHigh.Substring(27).Replace("'", ""));
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 2, 1, "QS_Table_Cell1", dHighPower.ToString());
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 0, 2, "QS_Table_Cell1", "OSTP2; ; ;dBm");
-            SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 1, 2, "QS_Table_Cell1", strDummy2.Substring(27).Replace("'", ""));
+            SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 1, 2, "QS_Table_Cell1", strTestModelLow.Substring(27).Replace("'", ""));
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 2, 2, "QS_Table_Cell1", dLowPower.ToString());
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 0, 3, "QS_Table_Cell1", "Dynamic range;-; ; dB");
             SendSyncAddDataRowToTable(B_NR_BS_TransmitterTestsPorts.BlockOutPort, "Table1", 2, 3, "QS_Table_Cell1", dDynRange.ToString());
@@ -797,7 +797,7 @@ namespace PelviRen
             double fGap;
             double[] fIntermod_1_1, fIntermod_1_2, fIntermod_2_1, fIntermod_2_2;
             double[] fOffset, fStart;
-            double fStop, ChannelBW2, fCenter;
+            double fLowerEdge, ChannelBW2, fUpperEdge;
             double maxBW;
             double[] BW = new double[] { 5, 10, 15, 20, 25, 30, 40, 50, 60, 70, 80, 90, 100, 200, 400 };
             double Erpout;
@@ -829,8 +829,8 @@ namespace PelviRen
 
             SendLogConsole(RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogLevel.ALWAYS, RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogColor.Green, "Executing Tx_6_7_TxIntermod test.");
 
-            fCenter = Carriers[0].Frequency + BW[Carriers[0].ChannelBW] / 2; // Upper boundary of the Tx channel
-            fStop = Carriers[0].Frequency - BW[Carriers[0].ChannelBW] / 2;  // Lower boundary of the Tx channel
+            fUpperEdge = Carriers[0].Frequency + BW[Carriers[0].ChannelBW] / 2; // Upper boundary of the Tx channel
+            fLowerEdge = Carriers[0].Frequency - BW[Carriers[0].ChannelBW] / 2;  // Lower boundary of the Tx channel
             ChannelBW2 = BW[Data.BW_Interferer] / 2; // 1/2 BW of interfering signal
 
             fGap = Carriers[0].Frequency + System.Math.Sign(Data.Offset) * BW[Carriers[0].ChannelBW] / 2 + System.Math.Sign(Data.Offset) * (System.Math.Abs(Data.Offset) - 0.5) * BW[Data.BW_Interferer];
@@ -858,10 +858,10 @@ namespace PelviRen
             if (System.Math.Sign(Data.Offset) < 0)
             {
                 //2f1 - f2
-                if (fCenter > fIntermod_1_1[1] - fIntermod_2_1[0] / 2)
+                if (fUpperEdge > fIntermod_1_1[1] - fIntermod_2_1[0] / 2)
                 {
-                    fOffset[0] = fIntermod_1_1[1] + fIntermod_2_1[0] / 2 - fCenter;
-                    fStart[0] = fCenter + fOffset[0] / 2;
+                    fOffset[0] = fIntermod_1_1[1] + fIntermod_2_1[0] / 2 - fUpperEdge;
+                    fStart[0] = fUpperEdge + fOffset[0] / 2;
                 }
                 else
                 {
@@ -882,10 +882,10 @@ namespace PelviRen
                 }
 
                 //3f1 - 2f2
-                if (fCenter > fIntermod_1_2[1] - fIntermod_2_2[0] / 2)
+                if (fUpperEdge > fIntermod_1_2[1] - fIntermod_2_2[0] / 2)
                 {
-                    fOffset[2] = fIntermod_1_2[1] + fIntermod_2_2[0] / 2 - fCenter;
-                    fStart[2] = fCenter + fOffset[2] / 2;
+                    fOffset[2] = fIntermod_1_2[1] + fIntermod_2_2[0] / 2 - fUpperEdge;
+                    fStart[2] = fUpperEdge + fOffset[2] / 2;
                 }
                 else
                 {
@@ -908,10 +908,10 @@ namespace PelviRen
             else
             {
                 //2f1 - f2
-                if (fStop < fIntermod_1_1[1] + fIntermod_2_1[0] / 2)
+                if (fLowerEdge < fIntermod_1_1[1] + fIntermod_2_1[0] / 2)
                 {
-                    fOffset[0] = fStop - (fIntermod_1_1[1] - fIntermod_2_1[0] / 2);
-                    fStart[0] = fStop - fOffset[0] / 2;
+                    fOffset[0] = fLowerEdge - (fIntermod_1_1[1] - fIntermod_2_1[0] / 2);
+                    fStart[0] = fLowerEdge - fOffset[0] / 2;
                 }
                 else
                 {
@@ -932,10 +932,10 @@ namespace PelviRen
                 }
 
                 //3f1 - 2f2
-                if (fStop < fIntermod_1_2[1] + fIntermod_2_2[0] / 2)
+                if (fLowerEdge < fIntermod_1_2[1] + fIntermod_2_2[0] / 2)
                 {
-                    fOffset[2] = fStop - (fIntermod_1_2[1] - fIntermod_2_2[0] / 2);
-                    fStart[2] = fStop - fOffset[2] / 2;
+                    fOffset[2] = fLowerEdge - (fIntermod_1_2[1] - fIntermod_2_2[0] / 2);
+                    fStart[2] = fLowerEdge - fOffset[2] / 2;
                 }
                 else
                 {
@@ -1110,8 +1110,8 @@ namespace PelviRen
          **********************************************/
         public override ReplyTx_DemoSMWType Tx_DemoSMW(Tx_DemoSMWType Data)
         {
-            string[] BW_TM = { "15kHz", "30kHz", "60kHz", "120kHz" };
-            string dummy = "";
+            string[] SCS_TM = { "15kHz", "30kHz", "60kHz", "120kHz" };
+            string sTestModel = "";
 
             if (SMW != 0)
             {
@@ -1156,9 +1156,9 @@ namespace PelviRen
             {
                 if (iDeployment < 2)
                 {
-                    dummy = "SOURce" + (Data.RFpath + 1).ToString() + ":BB:NR5G:SETTing:TMODel:DL \"NR-FR1-" + TM_SCPI[TM - 1] + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + BW_TM[SCS] + "\"";
+                    sTestModel = "SOURce" + (Data.RFpath + 1).ToString() + ":BB:NR5G:SETTing:TMODel:DL \"NR-FR1-" + TM_SCPI[TM - 1] + Duplex_SCPI[Duplex] + BW_TM_SCPI[Carriers[0].ChannelBW] + SCS_TM[SCS] + "\"";
                     SendLogConsole(RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogLevel.NORMAL, RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogColor.Blue, "Loading test model into generator. This may take a while....");
-                    VisaWrite(SMW, dummy);
+                    VisaWrite(SMW, sTestModel);
                 }
             }
             VisaWriteAndWaitTillDone(SMW, "SOUR" + (Data.RFpath + 1).ToString() + ":BB:NR5G:STAT ON", 40000, false);
@@ -1626,27 +1626,27 @@ namespace PelviRen
                                   ref double[] RBW,
                                   ref double[] Power)
         {
-            int iVal = 11; // 11 results per measured sub-range
+            int iResultsPerRange = 11; // 11 results per measured sub-range
             int iNoOfSubRanges;
 
             string[] values = strAnswer.Split(new Char[] { ',' });
 
             if (values.Length != 0)
             {
-                iNoOfSubRanges = values.Length / iVal;
+                iNoOfSubRanges = values.Length / iResultsPerRange;
                 for (int jj = 0; jj < iNoOfSubRanges; jj++)
                 {
-                    StartFrequency[jj] = Double.Parse(values[jj * iVal + 1], CultureInfo.InvariantCulture) * 0.000001;
-                    StopFrequency[jj] = Double.Parse(values[jj * iVal + 2], CultureInfo.InvariantCulture) * 0.000001;
-                    RBW[jj] = Double.Parse(values[jj * iVal + 3], CultureInfo.InvariantCulture) * 0.000001;
-                    Power[jj] = Double.Parse(values[jj * iVal + 5], CultureInfo.InvariantCulture);
+                    StartFrequency[jj] = Double.Parse(values[jj * iResultsPerRange + 1], CultureInfo.InvariantCulture) * 0.000001;
+                    StopFrequency[jj] = Double.Parse(values[jj * iResultsPerRange + 2], CultureInfo.InvariantCulture) * 0.000001;
+                    RBW[jj] = Double.Parse(values[jj * iResultsPerRange + 3], CultureInfo.InvariantCulture) * 0.000001;
+                    Power[jj] = Double.Parse(values[jj * iResultsPerRange + 5], CultureInfo.InvariantCulture);
                 }
             }
             else
             {
                 throw new Exception("No result from FSW!");
             }
-            return values.Length / iVal;
+            return values.Length / iResultsPerRange;
         }
 
         private int SetMeasurementResultsACLR(string strAnswer, int iter, ref double[,] dPower_ACLR)
