@@ -799,7 +799,6 @@ namespace PelviRen
             double[] fOffset, fStart;
             double fLowerEdge, ChannelBW2, fUpperEdge;
             double maxBW;
-            double[] BW = new double[] { 5, 10, 15, 20, 25, 30, 40, 50, 60, 70, 80, 90, 100, 200, 400 };
             double Erpout;
             double[,] dPowerACLR;
             double[] ACLR_Channel;
@@ -829,18 +828,18 @@ namespace PelviRen
 
             SendLogConsole(RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogLevel.ALWAYS, RohdeSchwarz.QuickStep.Abstraction.Enumerations.eLogColor.Green, "Executing Tx_6_7_TxIntermod test.");
 
-            fUpperEdge = Carriers[0].Frequency + BW[Carriers[0].ChannelBW] / 2; // Upper boundary of the Tx channel
-            fLowerEdge = Carriers[0].Frequency - BW[Carriers[0].ChannelBW] / 2;  // Lower boundary of the Tx channel
-            ChannelBW2 = BW[Data.BW_Interferer] / 2; // 1/2 BW of interfering signal
+            fUpperEdge = Carriers[0].Frequency + ChannelBW_MHZ[Carriers[0].ChannelBW] / 2; // Upper boundary of the Tx channel
+            fLowerEdge = Carriers[0].Frequency - ChannelBW_MHZ[Carriers[0].ChannelBW] / 2;  // Lower boundary of the Tx channel
+            ChannelBW2 = ChannelBW_MHZ[Data.BW_Interferer] / 2; // 1/2 BW of interfering signal
 
-            fGap = Carriers[0].Frequency + System.Math.Sign(Data.Offset) * BW[Carriers[0].ChannelBW] / 2 + System.Math.Sign(Data.Offset) * (System.Math.Abs(Data.Offset) - 0.5) * BW[Data.BW_Interferer];
+            fGap = Carriers[0].Frequency + System.Math.Sign(Data.Offset) * ChannelBW_MHZ[Carriers[0].ChannelBW] / 2 + System.Math.Sign(Data.Offset) * (System.Math.Abs(Data.Offset) - 0.5) * ChannelBW_MHZ[Data.BW_Interferer];
 
             fIntermod_1_1[0] = 2 * Carriers[0].Frequency + fGap;
             fIntermod_1_1[1] = 2 * Carriers[0].Frequency - fGap;
             fIntermod_1_1[2] = Carriers[0].Frequency + 2 * fGap;
             fIntermod_1_1[3] = -Carriers[0].Frequency + 2 * fGap;
-            fIntermod_2_1[0] = 2 * BW[Carriers[0].ChannelBW] + 1.6;
-            fIntermod_2_1[1] = BW[Carriers[0].ChannelBW] + 3.2;
+            fIntermod_2_1[0] = 2 * ChannelBW_MHZ[Carriers[0].ChannelBW] + 1.6;
+            fIntermod_2_1[1] = ChannelBW_MHZ[Carriers[0].ChannelBW] + 3.2;
 
             fIntermod_1_2[0] = 3 * Carriers[0].Frequency + 2 * fGap;
             fIntermod_1_2[1] = 3 * Carriers[0].Frequency - 2 * fGap;
@@ -850,10 +849,10 @@ namespace PelviRen
             fIntermod_1_2[5] = 4 * Carriers[0].Frequency - fGap;
             fIntermod_1_2[6] = Carriers[0].Frequency + 4 * fGap;
             fIntermod_1_2[7] = -Carriers[0].Frequency + 4 * fGap;
-            fIntermod_2_2[0] = 3 * BW[Carriers[0].ChannelBW] + 3.2;
-            fIntermod_2_2[1] = 2 * BW[Carriers[0].ChannelBW] + 3 * 1.6;
-            fIntermod_2_2[2] = 4 * BW[Carriers[0].ChannelBW] + 1.6;
-            fIntermod_2_2[3] = BW[Carriers[0].ChannelBW] + 6.4;
+            fIntermod_2_2[0] = 3 * ChannelBW_MHZ[Carriers[0].ChannelBW] + 3.2;
+            fIntermod_2_2[1] = 2 * ChannelBW_MHZ[Carriers[0].ChannelBW] + 3 * 1.6;
+            fIntermod_2_2[2] = 4 * ChannelBW_MHZ[Carriers[0].ChannelBW] + 1.6;
+            fIntermod_2_2[3] = ChannelBW_MHZ[Carriers[0].ChannelBW] + 6.4;
 
             if (System.Math.Sign(Data.Offset) < 0)
             {
@@ -1057,7 +1056,7 @@ namespace PelviRen
             //Operating band unwanted emissions (SEM) 
             maxBW = FindBiggestBW(fIntermod_2_1, fIntermod_2_2);
 
-            NoSubRanges_SEM = SEM_Intermod(Data.Category, BW[Carriers[0].ChannelBW] + 2 * maxBW, ref StartFrequency_SEM, ref StopFrequency_SEM, ref RBW_SEM, ref Power_SEM, out bPassed_SEM);
+            NoSubRanges_SEM = SEM_Intermod(Data.Category, ChannelBW_MHZ[Carriers[0].ChannelBW] + 2 * maxBW, ref StartFrequency_SEM, ref StopFrequency_SEM, ref RBW_SEM, ref Power_SEM, out bPassed_SEM);
 
             sAnswer = ErrorCheck(VisaStdGetConnId());
 
